@@ -62,7 +62,7 @@ namespace IOSRCommon
             set { m_Data.iLogDays = value; }
         }
 
-        public void WriteLog(IOSRDebugLevel eLevel, Exception ex, int iToken)
+        public void WriteLog(IOSRDebugLevel eLevel, Exception ex, int iToken = -1)
         {
             string exMessage = "";
             exMessage = ex.Message + "\n";
@@ -90,7 +90,7 @@ namespace IOSRCommon
         /// Whitespace-only text is replaced by a fixed placeholder, so an empty entry is never
         /// sent. Other text is sent trimmed.
         /// </summary>
-        public void WriteLog(IOSRDebugLevel eLevel, string Message, int iToken)
+        public void WriteLog(IOSRDebugLevel eLevel, string Message, int iToken = -1)
         {
             string t = Message.Trim();
             if (t.Length == 0)

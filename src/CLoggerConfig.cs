@@ -13,8 +13,8 @@ namespace IOSRCommon
 		{
 			// Defaults: warnings and above, written to the event log, with log day count -1.
 			m_Data.m_eDebugLevel = (int)IOSRDebugLevel.Warning;
-			m_Data.m_eVerbosity = (int)IOSRDebugVerbosity.BwSvcHost;
-			m_Data.m_eEngine = (int)IOSRLoggerEngine.EventLogger;
+			m_Data.m_eVerbosity = (int)IOSRDebugVerbosity.Low;
+			m_Data.m_eEngine = (int)IOSRLoggerEngine.IOSR_SYSTEM;
 			m_Data.m_LogName = LogName;
 			m_Data.m_LogSource = LogSource;
 			m_Data.m_LogFileSuffix1 = LogPrefix;
