@@ -482,7 +482,7 @@ namespace IOSRCommon
                 {
                     Array.Resize(ref dataArr, m_Data.m_iNoData);
                     IntPtr ppData = m_Data.m_pData;
-                    int itPPData = ppData.ToInt32();
+                    long itPPData = ppData.ToInt64();
                     for (int i = 0; i < m_Data.m_iNoData; i++)
                     {
                         EdiValueStc pData = new EdiValueStc();
@@ -504,7 +504,7 @@ namespace IOSRCommon
                 {
                     EdiValueStc[] pdataArr = new EdiValueStc[value.Length];
                     IntPtr pData = Marshal.AllocCoTaskMem(Marshal.SizeOf(pdataArr[0]) * value.Length);
-                    int ptrData = pData.ToInt32();
+                    long ptrData = pData.ToInt64();
 
                     for (int i = 0; i < value.Length; i++)
                     {
@@ -538,7 +538,7 @@ namespace IOSRCommon
                 {
                     Array.Resize(ref pointArr, m_Data.m_iNoPoint);
                     IntPtr ppPointArr = m_Data.m_pPointArr;
-                    int iPPPointArr = ppPointArr.ToInt32();
+                    long iPPPointArr = ppPointArr.ToInt64();
                     for (int i = 0; i < m_Data.m_iNoPoint; i++)
                     {
                         EdiPointStc pPoint = new EdiPointStc();
@@ -557,7 +557,7 @@ namespace IOSRCommon
                 {
                     EdiPointStc[] ppointArr = new EdiPointStc[value.Length];
                     IntPtr pPoint = Marshal.AllocCoTaskMem(Marshal.SizeOf(ppointArr[0]) * value.Length);
-                    int ptrPoint = pPoint.ToInt32();
+                    long ptrPoint = pPoint.ToInt64();
 
                     for (int i = 0; i < value.Length; i++)
                     {
@@ -601,7 +601,7 @@ namespace IOSRCommon
                 {
                     Array.Resize(ref AddData, m_Data.m_iNoAddData);
                     IntPtr pAddDataArr = m_Data.m_pAddDataArr;
-                    int itPPData = pAddDataArr.ToInt32();
+                    long itPPData = pAddDataArr.ToInt64();
                     for (int i = 0; i < m_Data.m_iNoAddData; i++)
                     {
                         EdiDataStc pAddData = new EdiDataStc();
@@ -619,7 +619,7 @@ namespace IOSRCommon
                 {
                     EdiDataStc[] pdataArr = new EdiDataStc[value.Length];
                     IntPtr pData = Marshal.AllocCoTaskMem(Marshal.SizeOf(pdataArr[0]) * value.Length);
-                    int ptrData = pData.ToInt32();
+                    long ptrData = pData.ToInt64();
 
                     for (int i = 0; i < value.Length; i++)
                     {
