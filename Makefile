@@ -9,8 +9,8 @@ test: stubs postgres
 	dotnet test tests/IOSRCommon.Tests
 
 example: stubs postgres
-	dotnet build example -o example/bin/run
-	cd example/bin/run && mono Example.exe
+	dotnet build example
+	cd example/bin/Debug/net48 && mono Example.exe
 
 stubs:
 	$(MAKE) -C stubs/ConnectPoolCore
