@@ -212,11 +212,17 @@ static int ReadUserMngr(const char *csPath, char *csConnect, char *csUserCfg)
     return 1;
 }
 
+/* INVALID (0) and unknown values are no link type. */
+static int IsLinkType(int eType)
+{
+    return eType > 0 && eType < TYPE_COUNT;
+}
+
 static int IsInitialised(int eType)
 {
     int bRet;
     pthread_mutex_lock(&g_DbLock);
-    bRet = eType > 0 && eType < TYPE_COUNT && g_bInitialised[eType];
+    bRet = IsLinkType(eType) && g_bInitialised[eType];
     pthread_mutex_unlock(&g_DbLock);
     return bRet;
 }
@@ -238,7 +244,7 @@ int DllInit(DllConfigStc *pData, char **csConnectString, char **csUserCfg, char 
     *csUserCfg = strdup(csUser);
     if (iRet != 0)
         return iRet;
-    if (pData->m_eType <= 0 || pData->m_eType >= TYPE_COUNT)
+    if (!IsLinkType(pData->m_eType))
     {
         *ErrMsg = Message("Invalid link type for the library %s", pData->m_csDllPath);
         return 2;
@@ -262,7 +268,7 @@ int DllInit(DllConfigStc *pData, char **csConnectString, char **csUserCfg, char 
 void DllRelease(int eType)
 {
     pthread_mutex_lock(&g_DbLock);
-    if (eType > 0 && eType < TYPE_COUNT)
+    if (IsLinkType(eType))
         g_bInitialised[eType] = 0;
     pthread_mutex_unlock(&g_DbLock);
 }
@@ -276,7 +282,7 @@ void *WebDBConnect(int eType, const char *csLogin, const char *csPassword, const
     DBHandle *pHandle;
     if (!IsInitialised(eType))
     {
-        *ErrMsg = Message("%s", "The link's library is not initialised");
+        *ErrMsg = strdup("The link's library is not initialised");
         return NULL;
     }
     pConn = PQconnectdbParams(Keywords, Values, 1);
@@ -303,7 +309,7 @@ int WebDBValidateConnect(int eType, DBHandle *pHandle, int bHeartBeat, char **Er
 {
     if (pHandle == NULL)
     {
-        *ErrMsg = Message("%s", "No connection");
+        *ErrMsg = strdup("No connection");
         return -5;
     }
     if (Ping(pHandle->m_pConn))
