@@ -287,6 +287,7 @@ namespace IOSRCommon
 			string csInfoString = "";
 			System.Threading.Semaphore Semaphore = null;
 			bool mustUnlockMapDisks = false;
+			bool bLocalLocked = false;
 			// m_GPF is set while RemapDiscs rebuilds the pool; new requests fail fast instead of
 			// taking connections that are about to be closed.
 			if (IOSRException.m_GPF != null)
@@ -313,6 +314,9 @@ namespace IOSRCommon
 				{
 					throw Ex;
 				}
+				// From here until the connection is locked, the slot taken by WaitOne is given back
+				// in the finally block if anything throws.
+				mustUnlockMapDisks = true;
 				if (!bHeartBeat) m_Logger.WriteLog(IOSRDebugLevel.Debug2, "Po Semafor pilnujący, czy nie przekroczono wykorzystania dozwolonej puli konektów");
 				// Checked again after the possibly long wait, since a remap may have started
 				// meanwhile.
@@ -321,9 +325,10 @@ namespace IOSRCommon
 
 				if (!bHeartBeat) m_Logger.WriteLog(IOSRDebugLevel.Debug2, "Przed m_LocalSemaphore");
 				// m_LocalSemaphore is a 1-count semaphore acting as a mutex around index
-				// selection, check and lock; it is released in the finally block on every path,
-				// including ones that throw before reaching this wait.
+				// selection, check and lock; the finally block releases it only once this wait has
+				// taken it.
 				m_LocalSemaphore.WaitOne();
+				bLocalLocked = true;
 				if (!bHeartBeat) m_Logger.WriteLog(IOSRDebugLevel.Debug2, "Po m_LocalSemaphore");
 			
 				if (!bHeartBeat) m_Logger.WriteLog(IOSRDebugLevel.Debug, "Przed GetFreeConnectIdx");
@@ -389,17 +394,13 @@ namespace IOSRCommon
 					if ((!FileExists || eRes != IOSRErrors.IOSR_OK) && m_Connects[iPos].m_pDatabase != System.IntPtr.Zero)
 					{
 						if (!bHeartBeat) m_Logger.WriteLog (IOSRDebugLevel.Debug, "Reinicjuję połączenie");
-						// Set before ReInitConnect so that, if it throws, the finally block gives
-						// back the pool semaphore slot taken above; cleared once the reinit
-						// succeeds.
-						mustUnlockMapDisks = true;
 						try
 						{
 							ReInitConnect (m_Connects[iPos].m_iHandler, m_Connects[iPos].m_eType, !FileExists);
-							mustUnlockMapDisks = false;
-							// After a successful reinit the connection is treated as good, so the
-							// OpenConnect branch below is skipped.
-							eRes = IOSRErrors.IOSR_OK;
+							// After the reinit the connection is good only if its handle is open; a
+							// slot left unopened by a rebuilt pool or a failed reopen goes to the
+							// OpenConnect branch below.
+							eRes = m_Connects[iPos].m_pDatabase != System.IntPtr.Zero ? IOSRErrors.IOSR_OK : IOSRErrors.IOSR_ERROR;
 						}
 						catch (System.Exception ex)
 						{
@@ -410,8 +411,8 @@ namespace IOSRCommon
 					else 
 						if (!bHeartBeat) m_Logger.WriteLog (IOSRDebugLevel.Debug, "Widać" + eRes.ToString());
 				
-					// Reached when the handle is zero (never opened or closed earlier) or the
-					// check failed without a reinit; the connection is reopened from the
+					// Reached when the handle is zero (never opened, closed earlier or left so by a
+					// reinit) or the check failed without a reinit; the connection is reopened from the
 					// configuration entry of its type.
 					if (eRes != IOSRErrors.IOSR_OK) // Coś jest nie tak z połączeniem
 					{ //Init connection 
@@ -444,6 +445,7 @@ namespace IOSRCommon
 					// connections whose lock count is above zero, and ReleaseConnect undoes this
 					// lock.
 					WebDBLock(m_Connects[iPos].m_pDatabase);
+					mustUnlockMapDisks = false;
 					if (!bHeartBeat) m_Logger.WriteLog(IOSRDebugLevel.Debug, "Po WebDBLock");
 					iHandler = m_Connects[iPos].m_iHandler;
 					if (!bHeartBeat) m_Logger.WriteLog(IOSRDebugLevel.Debug, "iHandler: " + iHandler.ToString());
@@ -463,6 +465,8 @@ namespace IOSRCommon
 							break;
 						}
 					}
+					// This branch decides on the slot itself.
+					mustUnlockMapDisks = false;
 					if (!bDestroy)
 						Semaphore.Release();//pilnowanie odpowiedniego zwalniania semafora
 					m_Logger.WriteLog(IOSRDebugLevel.Error, "Nie znaleziono wolnego konetu danego typu.");
@@ -484,7 +488,7 @@ namespace IOSRCommon
 				try
 				{
 					if (!bHeartBeat) m_Logger.WriteLog(IOSRDebugLevel.Debug2, "Przed m_LocalSemaphore.Release");
-					m_LocalSemaphore.Release();
+					if (bLocalLocked) m_LocalSemaphore.Release();
 					if (!bHeartBeat) m_Logger.WriteLog(IOSRDebugLevel.Debug2, "Po m_LocalSemaphore.Release");
 				}
 				catch (System.Exception ex)
@@ -492,8 +496,7 @@ namespace IOSRCommon
 					if (!bHeartBeat) m_Logger.WriteLog(IOSRDebugLevel.Error, ex);
 				}
 				if (!bHeartBeat) m_Logger.WriteLog(IOSRDebugLevel.Debug,"Koniec GetConnect");
-				// Only set when ReInitConnect threw, so the slot taken by WaitOne is not lost with
-				// the exception.
+				// Set while a failure would otherwise lose the slot taken by WaitOne.
 				if (mustUnlockMapDisks)
 					Semaphore.Release();
 			}

@@ -1,7 +1,9 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Reflection;
 using System.Threading;
+using System.Web.Services.Protocols;
 using IOSRCommon;
 using Xunit;
 
@@ -76,12 +78,51 @@ public class ConnectPoolTests
         Assert.Equal("0", Sessions("0"));
     }
 
+    static bool WaitFor(Func<bool> bDone)
+    {
+        for (int i = 0; i < 100 && !bDone(); i++)
+            Thread.Sleep(50);
+        return bDone();
+    }
+
     [Fact]
-    public void Initialize_ThrowsWhenNoLinkConnects()
+    public void Initialize_ThrowsWhenNoLinkConnects_FailedRequestsGiveBackWhatTheyTook()
     {
         ConnectPool pool = NewPool(NewDllFile(), "zle-haslo");
         Assert.Throws<CWebException>(() => pool.Initialize());
-        pool.ClosePool();
+        Semaphore slot = pool.m_Semaphores[0].GetSemaphore(0, true);
+        Semaphore local = (Semaphore)typeof(ConnectPool).GetField("m_LocalSemaphore", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(pool);
+        int h = 0;
+        try
+        {
+            // The connection does not open: the request fails and its pool slot is free again.
+            Assert.Throws<CWebException>(() => pool.GetConnect(GEO, true, ref h));
+            Assert.True(slot.WaitOne(0));
+
+            // A remap starts while a request waits for that slot: the slot goes back with the fault.
+            Exception waiting = null;
+            Thread request = new Thread(() => { try { pool.GetConnect(GEO, true, ref h); } catch (Exception ex) { waiting = ex; } }) { IsBackground = true };
+            request.Start();
+            Assert.True(WaitFor(() => (request.ThreadState & System.Threading.ThreadState.WaitSleepJoin) != 0));
+            IOSRException.m_GPF = new CWebException("Reinicjacja systemu").RaiseSoapException("Global", FaultCode.Reinit);
+            slot.Release();
+            request.Join();
+            Assert.IsType<SoapException>(waiting);
+            Assert.True(slot.WaitOne(0));
+            slot.Release();
+            IOSRException.m_GPF = null;
+
+            // A request that fails before the index selection leaves its lock to the thread holding it.
+            local.WaitOne();
+            Assert.Throws<CWebException>(() => pool.GetConnect(IOSRConnectType.OSRODEK, true, ref h));
+            Assert.False(local.WaitOne(0));
+            local.Release();
+        }
+        finally
+        {
+            IOSRException.m_GPF = null;
+            pool.ClosePool();
+        }
     }
 
     [Fact]
@@ -99,6 +140,40 @@ public class ConnectPoolTests
 
             File.WriteAllText(csDll, "");
             Assert.NotEqual(IntPtr.Zero, pool.GetConnect(GEO, true, ref h));
+        }
+        finally
+        {
+            pool.ClosePool();
+        }
+    }
+
+    [Fact]
+    public void GetConnect_OpensItsConnectionWhenARemapRebuiltThePool()
+    {
+        string csDll = NewDllFile();
+        ConnectPool pool = NewPool(csDll, "iosr");
+        pool.Initialize();
+        int h = 0, h2 = 0, h3 = 0;
+        IntPtr second = IntPtr.Zero;
+        try
+        {
+            pool.GetConnect(GEO, true, ref h);
+            pool.GetConnect(GEO, false, ref h2);
+            pool.ReleaseConnect(h2);
+            File.Delete(csDll);
+            // The library file is gone: the request for the second slot remaps, once the first
+            // slot is given back, and the rebuilt pool opens only the first.
+            Exception failure = null;
+            Thread request = new Thread(() => { try { second = pool.GetConnect(GEO, false, ref h3); } catch (Exception ex) { failure = ex; } }) { IsBackground = true };
+            request.Start();
+            Assert.True(WaitFor(() => IOSRException.m_GPF != null));
+            File.WriteAllText(csDll, "");
+            pool.ReleaseConnect(h);
+            request.Join();
+            Assert.Null(failure);
+            Assert.Equal(h2, h3);
+            Assert.NotEqual(IntPtr.Zero, second);
+            Assert.Equal(second, pool.m_Connects[h3 - 1].m_pDatabase);
         }
         finally
         {
