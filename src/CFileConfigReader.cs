@@ -37,11 +37,12 @@ namespace IOSRCommon
         {
             try
             {
-                XmlTextReader xmlReader = new XmlTextReader(ConfigPath);
-                xmlReader.WhitespaceHandling = WhitespaceHandling.None;
-                this.xmlDoc = new XmlDocument();
-                this.xmlDoc.Load(xmlReader);
-                xmlReader.Close();
+                using (XmlTextReader xmlReader = new XmlTextReader(ConfigPath))
+                {
+                    xmlReader.WhitespaceHandling = WhitespaceHandling.None;
+                    this.xmlDoc = new XmlDocument();
+                    this.xmlDoc.Load(xmlReader);
+                }
             }
             catch (Exception EErrorInfo)
             {
@@ -100,7 +101,7 @@ namespace IOSRCommon
             XmlNodeList ListSection;
             XmlElement xmlRoot = this.xmlDoc.DocumentElement;
             ListSection = xmlRoot.SelectNodes(SectionName);
-            if (ListSection == null || ListSection.Count < iNode)
+            if (ListSection == null || ListSection.Count <= iNode)
                 return false;
             else
             {

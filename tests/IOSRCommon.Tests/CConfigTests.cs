@@ -43,6 +43,10 @@ public class CConfigTests
         CLogger logger = TestSettings.NewLogger();
         Assert.Equal(1, new CConfig(ref logger).ReadConfig(TestSettings.Name("Brak.xml")).iRetCode);
 
+        CFileConfigReader reader = new CFileConfigReader(TestSettings.Name("Settings.xml"), null);
+        reader.OpenConfigFile();
+        Assert.False(reader.GetNextNode("NetworkDrive", reader.GetNodesCount("NetworkDrive", true)));
+
         CConfig noLinks = TestSettings.Read("NoLinks.xml", "<Debug><DebugLevel>Debug2</DebugLevel><LogEngine>System</LogEngine></Debug>");
         Assert.Equal(1, noLinks.Validate().iRetCode);
         Assert.Equal(IOSRDebugLevel.Debug, noLinks.m_Logger.eDebugLevel);
