@@ -12,7 +12,8 @@ namespace IOSRCommon
 
     /// <summary>
     /// Opens or creates the named system events that signal the document-generation process. Each
-    /// call looks the event up again by name and keeps no handle between calls.
+    /// call looks the event up again by name; only RegisterEvent keeps its handle, until the next
+    /// registration.
     /// </summary>
     public class IOSREvent
     {
@@ -20,6 +21,7 @@ namespace IOSRCommon
 
         ///////// static //////////////
         static RegisteredWaitHandle Handle = null;
+        static EventWaitHandle KERGHandle = null;
         /////////////////////////////////////
 
         public IOSREvent(ref CLogger Logger)
@@ -28,8 +30,8 @@ namespace IOSRCommon
         }
 
         /// <summary>
-        /// Returns the existing event from the Global namespace, or creates a manual-reset event
-        /// that grants the given account modify, read-permissions and synchronize rights. Returns
+        /// Returns the existing event from the Global namespace, or creates it there as a manual-reset
+        /// event that grants the given account modify, read-permissions and synchronize rights. Returns
         /// null when opening fails for any reason other than the event being absent.
         /// </summary>
         private EventWaitHandle GetIOSREvent(string csEventName, string csEventUser)
@@ -71,7 +73,7 @@ namespace IOSRCommon
                         AccessControlType.Allow);
 
                 ewhSecurity.AddAccessRule(rule);
-                KERGEventName = csEventName;
+                KERGEventName = "Global\\" + csEventName;
                 // Manual reset keeps the event signalled until ResetEvent is called, so every
                 // waiter is released, not just one.
                 newKERGHandle = new EventWaitHandle(false,
@@ -103,6 +105,7 @@ namespace IOSRCommon
             if (newKERGHandle != null)
             {
                 newKERGHandle.Set();
+                newKERGHandle.Close();
             }
             else
                 m_Logger.WriteLog(IOSRDebugLevel.Information, "Podsystem generowania dokumentów nie uruchomiony.", -1);
@@ -123,6 +126,7 @@ namespace IOSRCommon
             if (newKERGHandle != null)
             {
                 newKERGHandle.Reset();
+                newKERGHandle.Close();
             }
             else
                 m_Logger.WriteLog(IOSRDebugLevel.Information, "Podsystem generowania dokumentów nie uruchomiony.", -1);
@@ -171,6 +175,9 @@ namespace IOSRCommon
             try
             {
                 newKERGHandle = GetIOSREvent(csEventName, csEventUser);
+                // The earlier registration's handle is closed once the new one holds the event open.
+                if (KERGHandle != null) KERGHandle.Close();
+                KERGHandle = newKERGHandle;
                 if (newKERGHandle == null) m_Logger.WriteLog(IOSRDebugLevel.Debug2, "newKERGHandle == null.", -1);
                 if (newKERGHandle != null && callback != null)
                 {

@@ -13,6 +13,7 @@ public class IOSREventTests
         IOSREvent ev = new IOSREvent(ref logger);
         ManualResetEvent first = new ManualResetEvent(false);
         ev.RegisterEvent("IOSRTESTDOCS", User, (state, bTimedOut) => first.Set());
+        EventWaitHandle.OpenExisting(@"Global\IOSRTESTDOCS").Close();
 
         ev.SetEvent("IOSRTESTDOCS", User);
         Assert.True(first.WaitOne(5000));
