@@ -471,10 +471,9 @@ namespace IOSRCommon
                             }
                             if (bHeartBeat == false)
                                 m_Logger.WriteLog(IOSRDebugLevel.Debug2, "Po m_mapDrive.MapDrive", -1);
-                            // Retval reflects only the last drive attempted; an earlier failure is
-                            // overwritten by a later success.
-                            Retval.iRetCode = 0;
-                            if (bHeartBeat == false)
+                            // An earlier drive's failure stays in Retval; a later success does not
+                            // overwrite it.
+                            if (bHeartBeat == false && Retval.iRetCode == 0)
                                 Retval.csMessage = "Mapowanie dysku: " + m_DriveDef[i].m_csLocalDrive + " na udział: " + m_DriveDef[i].m_csShare;
                             m_Logger.WriteLog(IOSRDebugLevel.Debug2, Retval, -1);
                         }

@@ -36,13 +36,12 @@ namespace IOSRCommon
         /// </summary>
         public void LockWait(int iToken)
         {
-            int i = 1;
+            int i = 0;
             while (m_Thread.IsAlive)
             {
                 i++;
                 m_Thread.Join(10000);
-                // Starts at 2, so the first log line reports 20 s after only 10 s of waiting; the
-                // figure runs one interval ahead.
+                // Counts the 10 s intervals waited so far.
                 int j = i * 10;
                 m_Logger.WriteLog(IOSRDebugLevel.Debug2, "Czas przygotowywania: " + j + "[s]\n", iToken);
             }
