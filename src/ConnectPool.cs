@@ -235,14 +235,14 @@ namespace IOSRCommon
 				CWebException X = new CWebException("Brak połączenia z bazą danych");
 				throw X;
 			}
-			int iTimeOut = 0;
+			int iLongOnly = 0;
 			for (int i = 0; i < m_MainConfig.DllConfigArr.Length; i++)
 			{
 				if (m_MainConfig.DllConfigArr[i].m_Data.m_eType == eType)
 				{
-					// m_iLongOnly of the first configuration entry of the type is passed as the
-					// semaphore timeout.
-					iTimeOut = m_MainConfig.DllConfigArr[i].m_Data.m_iLongOnly;
+					// m_iLongOnly of the first configuration entry of the type picks the
+					// semaphore.
+					iLongOnly = m_MainConfig.DllConfigArr[i].m_Data.m_iLongOnly;
 					break;
 				}
 			}
@@ -250,7 +250,7 @@ namespace IOSRCommon
 			{
 				if (m_Semaphores[i].GetSemaphoreType() == eType)
 				{
-					return (m_Semaphores[i].GetSemaphore(iTimeOut, bSingleThread));
+					return (m_Semaphores[i].GetSemaphore(iLongOnly, bSingleThread));
 				}
 			}
 			m_Logger.WriteLog(IOSRDebugLevel.Critical, "Błędny typ zdefiniowanego semafora");
@@ -286,7 +286,7 @@ namespace IOSRCommon
 			int iPos;
 			string csInfoString = "";
 			System.Threading.Semaphore Semaphore = null;
-			bool mustUnlockMapDisks = false;
+			bool mustReleaseSemaphore = false;
 			bool bLocalLocked = false;
 			// m_GPF is set while RemapDiscs rebuilds the pool; new requests fail fast instead of
 			// taking connections that are about to be closed.
@@ -305,8 +305,7 @@ namespace IOSRCommon
 					if (!Semaphore.WaitOne(120000, false))
 					{
 						CWebException X = new CWebException("System zajęty. Proszę spróbować później.");
-						int iTO = 1;
-						X.Data.Add("TimeOutException", iTO);
+						X.Data.Add("TimeOutException", 1);
 						throw X;
 					}
 				}
@@ -316,7 +315,7 @@ namespace IOSRCommon
 				}
 				// From here until the connection is locked, the slot taken by WaitOne is given back
 				// in the finally block if anything throws.
-				mustUnlockMapDisks = true;
+				mustReleaseSemaphore = true;
 				if (!bHeartBeat) m_Logger.WriteLog(IOSRDebugLevel.Debug2, "Po Semafor pilnujący, czy nie przekroczono wykorzystania dozwolonej puli konektów");
 				// Checked again after the possibly long wait, since a remap may have started
 				// meanwhile.
@@ -358,7 +357,7 @@ namespace IOSRCommon
 							m_Logger.WriteLog(IOSRDebugLevel.Debug2, "Prawa dostępu do pliku: " + m_Connects[iPos].m_DllPath);
 							DirectoryInfo dInfo = new DirectoryInfo(m_Connects[iPos].m_DllPath);
 							DirectorySecurity dSecurity = dInfo.GetAccessControl();
-							string cstAccessInfo = "";
+							string csAccessInfo = "";
 							foreach (FileSystemAccessRule rule in dSecurity.GetAccessRules(true, true, typeof(NTAccount)))
 							{
 								string ruleIdentity;
@@ -373,9 +372,9 @@ namespace IOSRCommon
 
 								string rightsString = rule.FileSystemRights.ToString();
 
-								cstAccessInfo += ruleIdentity + ":" + rightsString + "\n";
+								csAccessInfo += ruleIdentity + ":" + rightsString + "\n";
 							}
-							m_Logger.WriteLog(IOSRDebugLevel.Debug2, cstAccessInfo);
+							m_Logger.WriteLog(IOSRDebugLevel.Debug2, csAccessInfo);
 						}
 					}
 					catch (UnauthorizedAccessException unEx)
@@ -416,13 +415,13 @@ namespace IOSRCommon
 					// configuration entry of its type.
 					if (eRes != IOSRErrors.IOSR_OK) // Coś jest nie tak z połączeniem
 					{ //Init connection 
-						int iIDatabaseType;
-						iIDatabaseType = m_MainConfig.GetConfig(m_Connects[iPos].m_eType);
-						if (!bHeartBeat) m_Logger.WriteLog(IOSRDebugLevel.Debug, "GetConfig: " + iIDatabaseType.ToString());
-						if (iIDatabaseType >= 0)
+						int iConfigIdx;
+						iConfigIdx = m_MainConfig.GetConfig(m_Connects[iPos].m_eType);
+						if (!bHeartBeat) m_Logger.WriteLog(IOSRDebugLevel.Debug, "GetConfig: " + iConfigIdx.ToString());
+						if (iConfigIdx >= 0)
 						{
 							if (!bHeartBeat) m_Logger.WriteLog(IOSRDebugLevel.Debug, "Przed OpenConnect");
-							m_Connects[iPos].OpenConnect(m_MainConfig.DllConfigArr[iIDatabaseType].m_Data.m_csUser, m_MainConfig.DllConfigArr[iIDatabaseType].m_Data.m_csPasword, m_MainConfig.DllConfigArr[iIDatabaseType].m_Data.m_csConnectString, m_MainConfig.DllConfigArr[iIDatabaseType].m_Data.m_csMapaUserCfg, ref csInfoString);
+							m_Connects[iPos].OpenConnect(m_MainConfig.DllConfigArr[iConfigIdx].m_Data.m_csUser, m_MainConfig.DllConfigArr[iConfigIdx].m_Data.m_csPasword, m_MainConfig.DllConfigArr[iConfigIdx].m_Data.m_csConnectString, m_MainConfig.DllConfigArr[iConfigIdx].m_Data.m_csMapaUserCfg, ref csInfoString);
 							if (!bHeartBeat) m_Logger.WriteLog(IOSRDebugLevel.Debug, "Po OpenConnect");
 							// OpenConnect reports failure by leaving the handle zero; its info
 							// text becomes the exception message.
@@ -445,7 +444,7 @@ namespace IOSRCommon
 					// connections whose lock count is above zero, and ReleaseConnect undoes this
 					// lock.
 					WebDBLock(m_Connects[iPos].m_pDatabase);
-					mustUnlockMapDisks = false;
+					mustReleaseSemaphore = false;
 					if (!bHeartBeat) m_Logger.WriteLog(IOSRDebugLevel.Debug, "Po WebDBLock");
 					iHandler = m_Connects[iPos].m_iHandler;
 					if (!bHeartBeat) m_Logger.WriteLog(IOSRDebugLevel.Debug, "iHandler: " + iHandler.ToString());
@@ -466,7 +465,7 @@ namespace IOSRCommon
 						}
 					}
 					// This branch decides on the slot itself.
-					mustUnlockMapDisks = false;
+					mustReleaseSemaphore = false;
 					if (!bDestroy)
 						Semaphore.Release();//pilnowanie odpowiedniego zwalniania semafora
 					m_Logger.WriteLog(IOSRDebugLevel.Error, "Nie znaleziono wolnego konetu danego typu.");
@@ -497,7 +496,7 @@ namespace IOSRCommon
 				}
 				if (!bHeartBeat) m_Logger.WriteLog(IOSRDebugLevel.Debug,"Koniec GetConnect");
 				// Set while a failure would otherwise lose the slot taken by WaitOne.
-				if (mustUnlockMapDisks)
+				if (mustReleaseSemaphore)
 					Semaphore.Release();
 			}
 		}
@@ -522,7 +521,7 @@ namespace IOSRCommon
 			int	iIdx, j = 0;
 			bool bDoWork = false;
 			
-			iIdx = GetConnect(iHandler);
+			iIdx = GetConnectIdx(iHandler);
 			if (iIdx >= 0)
 			{
 				string csInfoString = "";
@@ -654,15 +653,15 @@ namespace IOSRCommon
 			// A random tag from 0 to 99 groups the log lines of one reinit so concurrent reinits
 			// can be told apart.
 			Random oRand = new Random();
-			int LogHandle = oRand.Next(0, 100);
-			m_Logger.WriteLog(IOSRDebugLevel.Debug, "##### Exception. Reinicjacja połączenia #####", LogHandle);
-			m_Logger.WriteLog(IOSRDebugLevel.Debug, "Poczatek ReInitConnect", LogHandle);
+			int iToken = oRand.Next(0, 100);
+			m_Logger.WriteLog(IOSRDebugLevel.Debug, "##### Exception. Reinicjacja połączenia #####", iToken);
+			m_Logger.WriteLog(IOSRDebugLevel.Debug, "Poczatek ReInitConnect", iToken);
 			int iIdx;
 			// A failing CloseConnect is taken as a sign the library files are unreachable and
 			// escalates to a full remap.
 			bool mustRemap = bRemap;
 		
-			iIdx = GetConnect(iHandler);
+			iIdx = GetConnectIdx(iHandler);
 			if (iIdx >= 0)
 			{
 				bConnected = WebDBIsLocked(m_Connects[iIdx].m_pDatabase, ref iLocked, false);
@@ -699,8 +698,8 @@ namespace IOSRCommon
 					}
 				}
 			}
-			m_Logger.WriteLog(IOSRDebugLevel.Debug, "Koniec ReInitConnect", LogHandle);
-			m_Logger.WriteLog(IOSRDebugLevel.Debug, "#################################", LogHandle);
+			m_Logger.WriteLog(IOSRDebugLevel.Debug, "Koniec ReInitConnect", iToken);
+			m_Logger.WriteLog(IOSRDebugLevel.Debug, "#################################", iToken);
 		}
 
 		/// <summary>
@@ -758,7 +757,7 @@ namespace IOSRCommon
 		/// </summary>
 		/// <param name="iHandler"></param>
 		/// <returns></returns>
-		private int GetConnect(int iHandler)
+		private int GetConnectIdx(int iHandler)
 		{
 			// Handlers are the 1-based slot numbers assigned in Initialize; -1 means the handler
 			// is unknown.
