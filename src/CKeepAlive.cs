@@ -38,11 +38,9 @@ namespace IOSRCommon
 
                 m_Config.MapDrive();
 
-                int del = iDelay * 60 * 1000;
                 // Appends to the file, creating it if needed. There is no space before the marker.
                 StreamWriter sw = new StreamWriter(csPath, true);
-                DateTime myDate = new DateTime();
-                myDate = DateTime.Now;
+                DateTime myDate = DateTime.Now;
                 string myS = myDate.ToString("yyyy-MM-dd HH:mm:ss") + "--- MARK ---";
                 sw.WriteLine(myS);
                 sw.Close();

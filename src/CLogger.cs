@@ -64,8 +64,7 @@ namespace IOSRCommon
 
         public void WriteLog(IOSRDebugLevel eLevel, Exception ex, int iToken = -1)
         {
-            string exMessage = "";
-            exMessage = ex.Message + "\n";
+            string exMessage = ex.Message + "\n";
             exMessage += "Source: " + ex.Source + "\n";
             exMessage += "Stacktrace: " + ex.StackTrace + "\n";
             exMessage += "TargetSite: " + ex.TargetSite + "\n";
@@ -149,9 +148,7 @@ namespace IOSRCommon
         }
         public override string ToString()
         {
-            string csRetString = "";
-            csRetString = m_Data.ToString();
-            return  csRetString;
+            return m_Data.ToString();
         }
     }
 }

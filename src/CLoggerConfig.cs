@@ -180,12 +180,12 @@ namespace IOSRCommon
 			csRet += "Verbosity: " + (IOSRDebugVerbosity)m_Data.m_eVerbosity + "\n";
 			csRet += "Engine: " + (IOSRLoggerEngine)m_Data.m_eEngine + "\n";
 			// Null string settings print as "null" so missing values are visible in the dump.
-			if (m_Data.m_LogPath != null) csRet += "LogPath: " + m_Data.m_LogPath.ToString() + "\n"; else csRet += "LogPath: null\n";
-			if (m_Data.m_LogName != null) csRet += "LogName: " + m_Data.m_LogName.ToString() + "\n"; else csRet += "LogName: null\n";
-			if (m_Data.m_LogSource != null) csRet += "LogSource: " + m_Data.m_LogSource.ToString() + "\n"; else csRet += "LogSource: null\n";
-			if (m_Data.m_LogFileName != null) csRet += "LogFileName: " + m_Data.m_LogFileName.ToString() + "\n"; else csRet += "LogFileName: null\n";
-			if (m_Data.m_LogFileSuffix1 != null) csRet += "LogFileSuffix1: " + m_Data.m_LogFileSuffix1.ToString() + "\n"; else csRet += "LogFileSuffix1: null\n";
-			if (m_Data.m_LogFileSuffix2 != null) csRet += "LogFileSuffix2: " + m_Data.m_LogFileSuffix2.ToString() + "\n"; else csRet += "LogFileSuffix2: null\n";
+			if (m_Data.m_LogPath != null) csRet += "LogPath: " + m_Data.m_LogPath + "\n"; else csRet += "LogPath: null\n";
+			if (m_Data.m_LogName != null) csRet += "LogName: " + m_Data.m_LogName + "\n"; else csRet += "LogName: null\n";
+			if (m_Data.m_LogSource != null) csRet += "LogSource: " + m_Data.m_LogSource + "\n"; else csRet += "LogSource: null\n";
+			if (m_Data.m_LogFileName != null) csRet += "LogFileName: " + m_Data.m_LogFileName + "\n"; else csRet += "LogFileName: null\n";
+			if (m_Data.m_LogFileSuffix1 != null) csRet += "LogFileSuffix1: " + m_Data.m_LogFileSuffix1 + "\n"; else csRet += "LogFileSuffix1: null\n";
+			if (m_Data.m_LogFileSuffix2 != null) csRet += "LogFileSuffix2: " + m_Data.m_LogFileSuffix2 + "\n"; else csRet += "LogFileSuffix2: null\n";
 			csRet += "iLogDays: " + m_Data.m_iLogDays.ToString() + "\n";
 			return csRet;
 		}

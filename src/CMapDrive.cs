@@ -30,8 +30,7 @@ namespace IOSRCommon
 		/// <returns>String representation.</returns>
         public override string ToString()
         {
-            string csRet = "";
-            csRet = "Share: " + m_csShare + " Local Drive: " + m_csLocalDrive + "\n";
+            string csRet = "Share: " + m_csShare + " Local Drive: " + m_csLocalDrive + "\n";
             // The password is never written out.
             csRet += "User: " + m_csUser + " Password: ***\n";
             return csRet;

@@ -481,12 +481,10 @@ namespace IOSRCommon
                 if (m_Data.m_iNoData > 0)
                 {
                     Array.Resize(ref dataArr, m_Data.m_iNoData);
-                    IntPtr ppData = m_Data.m_pData;
-                    long itPPData = ppData.ToInt64();
+                    long itPPData = m_Data.m_pData.ToInt64();
                     for (int i = 0; i < m_Data.m_iNoData; i++)
                     {
-                        EdiValueStc pData = new EdiValueStc();
-                        pData = (EdiValueStc)Marshal.PtrToStructure(new IntPtr(itPPData), typeof(EdiValueStc));
+                        EdiValueStc pData = (EdiValueStc)Marshal.PtrToStructure(new IntPtr(itPPData), typeof(EdiValueStc));
                         dataArr[i] = new EdiValue(pData);
                         // Advances by the marshalled size. If one struct takes 8 bytes, element 2
                         // starts at base + 16.
@@ -509,7 +507,7 @@ namespace IOSRCommon
                     for (int i = 0; i < value.Length; i++)
                     {
                         IntPtr conv = new IntPtr(ptrData);
-                        pdataArr[i] = value[i].GetEdiValue();;
+                        pdataArr[i] = value[i].GetEdiValue();
                         // fDeleteOld is false because freshly allocated memory has no old contents
                         // to release.
                         Marshal.StructureToPtr(pdataArr[i], conv, false);
@@ -537,12 +535,10 @@ namespace IOSRCommon
                 if (m_Data.m_iNoPoint > 0)
                 {
                     Array.Resize(ref pointArr, m_Data.m_iNoPoint);
-                    IntPtr ppPointArr = m_Data.m_pPointArr;
-                    long iPPPointArr = ppPointArr.ToInt64();
+                    long iPPPointArr = m_Data.m_pPointArr.ToInt64();
                     for (int i = 0; i < m_Data.m_iNoPoint; i++)
                     {
-                        EdiPointStc pPoint = new EdiPointStc();
-                        pPoint = (EdiPointStc)Marshal.PtrToStructure(new IntPtr(iPPPointArr), typeof(EdiPointStc));
+                        EdiPointStc pPoint = (EdiPointStc)Marshal.PtrToStructure(new IntPtr(iPPPointArr), typeof(EdiPointStc));
                         pointArr[i] = new EdiPoint(pPoint);
                         iPPPointArr += Marshal.SizeOf(pPoint);
                     }
@@ -600,12 +596,10 @@ namespace IOSRCommon
                 if (m_Data.m_iNoAddData > 0)
                 {
                     Array.Resize(ref AddData, m_Data.m_iNoAddData);
-                    IntPtr pAddDataArr = m_Data.m_pAddDataArr;
-                    long itPPData = pAddDataArr.ToInt64();
+                    long itPPData = m_Data.m_pAddDataArr.ToInt64();
                     for (int i = 0; i < m_Data.m_iNoAddData; i++)
                     {
-                        EdiDataStc pAddData = new EdiDataStc();
-                        pAddData = (EdiDataStc)Marshal.PtrToStructure(new IntPtr(itPPData), typeof(EdiDataStc));
+                        EdiDataStc pAddData = (EdiDataStc)Marshal.PtrToStructure(new IntPtr(itPPData), typeof(EdiDataStc));
                         AddData[i] = new EdiData(pAddData);
                         itPPData += Marshal.SizeOf(pAddData);
                     }
@@ -624,7 +618,7 @@ namespace IOSRCommon
                     for (int i = 0; i < value.Length; i++)
                     {
                         IntPtr conv = new IntPtr(ptrData);
-                        pdataArr[i] = value[i].GetEdiDataStc(); ;
+                        pdataArr[i] = value[i].GetEdiDataStc();
                         Marshal.StructureToPtr(pdataArr[i], conv, false);
                         ptrData += Marshal.SizeOf(pdataArr[i]);
                     }

@@ -66,9 +66,8 @@ namespace IOSRCommon
             if (notExist)
             {
                 m_Logger.WriteLog(IOSRDebugLevel.Debug2, "Tworzę Event.", -1);
-                string user = @csEventUser;
                 EventWaitHandleSecurity ewhSecurity = new EventWaitHandleSecurity();
-                rule = new EventWaitHandleAccessRule(user,
+                rule = new EventWaitHandleAccessRule(csEventUser,
                         EventWaitHandleRights.Modify | EventWaitHandleRights.ReadPermissions | EventWaitHandleRights.Synchronize,
                         AccessControlType.Allow);
 
