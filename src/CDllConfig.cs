@@ -27,13 +27,13 @@ namespace IOSRCommon
         [StructLayout(LayoutKind.Sequential, Pack = 1)]
         public struct DllConfigStc
         {
-            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 1024)]
+            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = (int)IOSRWebConstants.IOSR_CONNECTSTRING_LEN)]
             public string m_csConnectString;
-    	    [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 128)]
+    	    [MarshalAs(UnmanagedType.ByValTStr, SizeConst = (int)IOSRWebConstants.IOSR_LOGIN_LEN)]
             public string m_csUser;
-            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 128)]
+            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = (int)IOSRWebConstants.IOSR_PASSWORD_LEN)]
             public string m_csPasword;
-            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 256)]
+            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = (int)IOSRWebConstants.GI_PATHLEN)]
             public string m_csDllPath;
     	    [MarshalAs(UnmanagedType.I4)]
             public IOSRConnectType m_eType;

@@ -14,9 +14,9 @@ namespace IOSRCommon
 		/// Name and group name each take 32 inline characters; longer strings are truncated on
 		/// marshaling.
 		/// </summary>
-		[System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.ByValTStr, SizeConst = 32)]
+		[System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.ByValTStr, SizeConst = (int)IOSRWebConstants.GI_NAMELEN)]
 		public string m_csName;
-		[System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.ByValTStr, SizeConst = 32)]
+		[System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.ByValTStr, SizeConst = (int)IOSRWebConstants.GI_NAMELEN)]
 		public string m_csGroupName;
 	}
 }

@@ -12,7 +12,7 @@ namespace IOSRCommon
 		public int m_iExpDataCode;
 		[System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.ByValTStr, SizeConst = 128)]
 		public string m_csKERG;
-		[System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.ByValTStr, SizeConst = 256)]
+		[System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.ByValTStr, SizeConst = (int)IOSRWebConstants.GI_PATHLEN)]
 		public string m_csPath;
 		/// <summary>
 		/// Each pointer field is followed by its element count; the pointer width differs between

@@ -29,7 +29,7 @@ namespace IOSRCommon
         /// Ścieżka, gdzie znajdują się dokumenty
         /// </summary>
 		[System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.ByValTStr,
-		SizeConst=128)]
+		SizeConst=(int)IOSRWebConstants.IOSR_FILENAME_LEN)]
 		public string m_csFile;
 
         /// <summary>
